@@ -1,0 +1,6 @@
+public static class MapScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+public static class MonstersScene
+{
+    public static void Build()
+    {
+    }
+
+    public static void BuildQuest()
+    {
+    }
+}

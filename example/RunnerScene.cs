@@ -1,0 +1,6 @@
+public static class RunnerScene
+{
+    public static void Build()
+    {
+    }
+}

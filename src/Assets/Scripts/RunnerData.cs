@@ -1,0 +1,5 @@
+public static class RunnerData
+{
+    public static int coinsThisRun;
+    public static bool bonusCoinsReceivedThisRun;
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class PartCatalogueEntry
+{
+    public ushort id;
+    public bool disabled;
+    public int unlockCost;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PersParallax : MonoBehaviour
+{
+    public Transform[] backgrounds;
+}
