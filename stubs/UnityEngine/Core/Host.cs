@@ -41,7 +41,8 @@ public static class Host
 
     public static void Reset()
     {
-        if (objects != null)
+        // destroying may create objects (an OnDestroy asking for a singleton): repeat until none is left
+        while (objects != null && objects.Any(g => !g.destroyed))
         {
             foreach (GameObject go in objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray())
             {

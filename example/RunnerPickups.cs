@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class RunnerPickups
+{
+    public static void Build(GameObject player)
+    {
+    }
+}
