@@ -54,7 +54,7 @@ public static class Commands
                 var button = Object(w[1]).GetComponent<UnityEngine.UI.Button>();
                 if (button != null)
                 {
-                    button.onClick.Invoke();
+                    button.OnPointerClick(null);
                 }
                 else
                 {
@@ -69,8 +69,14 @@ public static class Commands
                 Object(w[1]).SendMessage("OnMouseExit", null, SendMessageOptions.DontRequireReceiver);
                 break;
             case "touch":
+                GameObject a = Object(w[1]);
+                Collider2D self = a.GetComponentInChildren<Collider2D>();
+                Collision2D collision = self != null ? new Collision2D(self, Object(w[2]).GetComponent<Collider2D>()) : null;
                 Contact(w, "OnTriggerEnter2D");
-                Object(w[1]).SendMessage("OnCollisionEnter2D", new Collision2D(Object(w[1]).GetComponentInChildren<Collider2D>(), Object(w[2]).GetComponent<Collider2D>()), SendMessageOptions.DontRequireReceiver);
+                if (a != null && collision != null)
+                {
+                    a.SendMessage("OnCollisionEnter2D", collision, SendMessageOptions.DontRequireReceiver);
+                }
                 break;
             case "stay":
                 Contact(w, "OnTriggerStay2D");

@@ -46,8 +46,13 @@ namespace UnityEngine
         {
             otherCollider = self;
             collider = other;
-            Vector2 a = self.bounds.center, b = other.bounds.center;
-            contacts = new[] { new ContactPoint2D { point = (a + b) / 2f, normal = (a - b).normalized } };
+            // the contact is where other's bounds come nearest to self's centre (the centre of other when self's centre is inside)
+            Vector2 a = self.bounds.center, b = other.bounds.ClosestPoint(a);
+            if (a == b)
+            {
+                b = other.bounds.center;
+            }
+            contacts = new[] { new ContactPoint2D { point = b, normal = (a - b).normalized } };
             Rigidbody2D ra = self.attachedRigidbody, rb = other.attachedRigidbody;
             relativeVelocity = (rb != null ? rb.velocity : Vector2.zero) - (ra != null ? ra.velocity : Vector2.zero);
         }
