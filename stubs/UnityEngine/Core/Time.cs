@@ -161,6 +161,8 @@ public sealed class Coroutine : YieldInstruction
     void Yield(object y)
     {
         wait = y;
+        Host.coroutines.Remove(this);
+        Host.coroutines.Add(this); // queued after those that yielded before it, as Unity resumes them
         yieldFrame = Time.frame;
         yieldPhase = Host.phase;
         if (y is WaitForSeconds ws)
