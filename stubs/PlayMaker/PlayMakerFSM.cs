@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class PlayMakerFSM : MonoBehaviour
 {
-    public string FsmName;
     public string lastEvent;
 
     public void SendEvent(string fsmEvent)

@@ -86,7 +86,6 @@ namespace UnityEngine.U2D
         public void SetLeftTangent(int index, Vector3 tangent) { Point p = points[index]; p.leftTangent = tangent; points[index] = p; }
         public Vector3 GetRightTangent(int index) { return points[index].rightTangent; }
         public void SetRightTangent(int index, Vector3 tangent) { Point p = points[index]; p.rightTangent = tangent; points[index] = p; }
-        public int GetSpriteIndex(int index) { return points[index].spriteIndex; }
         public void SetSpriteIndex(int index, int spriteIndex) { Point p = points[index]; p.spriteIndex = spriteIndex; points[index] = p; }
     }
 }

@@ -68,7 +68,6 @@ public class Behaviour : Component
         }
     }
 
-    public bool isActiveAndEnabled => enabledFlag && gameObject.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour

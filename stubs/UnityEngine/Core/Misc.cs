@@ -8,8 +8,6 @@ public static class Debug
 {
     public static void Log(object message, Object context = null) => Console.Out.WriteLine(message);
 
-    public static void LogWarning(object message, Object context = null) => Console.Out.WriteLine("Warning: " + message);
-
     public static void LogError(object message, Object context = null) => Console.Out.WriteLine("Error: " + message);
 
 }
@@ -87,9 +85,6 @@ public struct LayerMask
 
     public static int NameToLayer(string layerName) => Host.layers.TryGetValue(layerName, out int l) ? l : -1;
 
-    public static string LayerToName(int layer) => Host.layers.FirstOrDefault(p => p.Value == layer).Key ?? "";
-
-    public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
 }
 
 public class PropertyAttribute : Attribute
@@ -154,10 +149,6 @@ public sealed class RequireComponent : Attribute
 }
 
 public sealed class ExecuteInEditMode : Attribute
-{
-}
-
-public sealed class DisallowMultipleComponent : Attribute
 {
 }
 

@@ -18,8 +18,6 @@ public class Object
 
     public virtual string name { get => objName; set => objName = value; }
 
-    public int GetInstanceID() => id;
-
     public override string ToString() => name + " (" + GetType().Name + ")";
 
     internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -49,8 +47,6 @@ public class Object
             Host.destroyQueue.Add((obj, Time.time + t));
         }
     }
-
-    public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
     public static void DontDestroyOnLoad(Object target)
     {

@@ -17,15 +17,12 @@ public static class Time
 
     public static float deltaTime => dt;
 
-    public static float unscaledDeltaTime => 0.02f;
-
     public static float fixedDeltaTime { get; set; } = 0.02f;
 
     public static float timeScale { get => scale; set => scale = value; }
 
     public static float realtimeSinceStartup => (float)real;
 
-    public static int frameCount => frame;
 }
 
 public class YieldInstruction

@@ -26,10 +26,6 @@ public abstract class UnityEventBase
         }
     }
 
-    public void RemoveAllListeners() => calls.Clear();
-
-    public int GetPersistentEventCount() => 0;
-
     protected Delegate[] Calls() => calls.ToArray();
 }
 

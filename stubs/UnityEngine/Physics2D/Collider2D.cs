@@ -112,26 +112,6 @@ namespace UnityEngine
             set { paths = new List<Vector2[]> { (Vector2[])value.Clone() }; }
         }
 
-        public int pathCount
-        {
-            get { return paths.Count; }
-            set
-            {
-                while (paths.Count < value)
-                {
-                    paths.Add(new Vector2[0]);
-                }
-                paths.RemoveRange(value, paths.Count - value);
-            }
-        }
-
-        public Vector2[] GetPath(int index) => (Vector2[])paths[index].Clone();
-
-        public void SetPath(int index, Vector2[] points)
-        {
-            paths[index] = (Vector2[])points.Clone();
-        }
-
         internal override Vector2[] LocalPoints() => paths.SelectMany(p => p).ToArray();
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public float angularVelocity;
         public bool isKinematic;
         public float mass = 1f;
-        public float gravityScale = 1f;
 
         public Vector2 position
         {
@@ -25,11 +24,6 @@ namespace UnityEngine
         {
             get { return transform.eulerAngles.z; }
             set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
-        }
-
-        public void MovePosition(Vector2 target)
-        {
-            position = target;
         }
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)

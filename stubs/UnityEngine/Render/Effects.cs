@@ -28,7 +28,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float pitch = 1f;
         public bool isPlaying { get; private set; }
 

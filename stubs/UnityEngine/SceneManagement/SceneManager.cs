@@ -26,16 +26,6 @@ public struct Scene
 
     public int buildIndex => data?.buildIndex ?? -1;
 
-    public bool isLoaded => data != null && data.loaded;
-
-    public bool IsValid() => data != null;
-
-    public GameObject[] GetRootGameObjects()
-    {
-        SceneData d = data;
-        return Host.LiveObjects().Where(g => g.transform.parent == null && g.sceneData == d).ToArray();
-    }
-
 }
 
 public static class SceneManager
