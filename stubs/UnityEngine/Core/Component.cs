@@ -67,7 +67,6 @@ public class Behaviour : Component
             }
         }
     }
-
 }
 
 public class MonoBehaviour : Behaviour
@@ -132,9 +131,4 @@ public class MonoBehaviour : Behaviour
     }
 
     public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
-
-    public void CancelInvoke() => Host.invokes.RemoveAll(i => i.Item1 == (object)this);
-
-    public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.Item1 == (object)this && i.Item2 == methodName);
-
 }

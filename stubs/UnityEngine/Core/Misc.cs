@@ -9,7 +9,6 @@ public static class Debug
     public static void Log(object message, Object context = null) => Console.Out.WriteLine(message);
 
     public static void LogError(object message, Object context = null) => Console.Out.WriteLine("Error: " + message);
-
 }
 
 public enum RuntimePlatform
@@ -84,7 +83,6 @@ public struct LayerMask
     }
 
     public static int NameToLayer(string layerName) => Host.layers.TryGetValue(layerName, out int l) ? l : -1;
-
 }
 
 public class PropertyAttribute : Attribute

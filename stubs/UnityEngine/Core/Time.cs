@@ -22,7 +22,6 @@ public static class Time
     public static float timeScale { get => scale; set => scale = value; }
 
     public static float realtimeSinceStartup => (float)real;
-
 }
 
 public class YieldInstruction
@@ -172,5 +171,4 @@ public sealed class Coroutine : YieldInstruction
 public class AsyncOperation : YieldInstruction
 {
     public bool isDone { get; internal set; }
-
 }

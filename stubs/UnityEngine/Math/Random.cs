@@ -19,6 +19,5 @@ namespace UnityEngine
             }
             return minInclusive < maxExclusive ? rng.Next(minInclusive, maxExclusive) : maxExclusive + 1 + rng.Next(0, minInclusive - maxExclusive);
         }
-
     }
 }

@@ -25,7 +25,6 @@ public struct Scene
     public string name => data?.name;
 
     public int buildIndex => data?.buildIndex ?? -1;
-
 }
 
 public static class SceneManager
