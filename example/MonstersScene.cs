@@ -196,10 +196,6 @@ public static class MonstersScene
     {
         var zone = Make.Obj(name);
         zone.transform.position = position;
-        zone.AddComponent<BoxCollider2D>().isTrigger = true;
-        var invoke = zone.AddComponent<InvokeEventOnEnter>();
-        invoke.enter = new UnityEvent();
-        invoke.exit = new UnityEvent();
-        return invoke;
+        return Make.Zone(zone);
     }
 }

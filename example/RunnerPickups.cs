@@ -1,7 +1,6 @@
 // The runner's placed pickups and hazards (J11), set below the runner's path; the host delivers their contacts.
 using Cinemachine;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class RunnerPickups
@@ -12,10 +11,7 @@ public static class RunnerPickups
         coin.sum = coin.tmpSum = 5;
         Make.Text("CoinText", coin.transform, "5");
         coin.gameObject.AddComponent<Rigidbody2D>();
-        Trigger<CircleCollider2D>(coin.gameObject);
-        var onEnter = coin.gameObject.AddComponent<InvokeEventOnEnter>();
-        onEnter.enter = new UnityEvent();
-        onEnter.exit = new UnityEvent();
+        var onEnter = Make.Zone(coin.gameObject);
         onEnter.checkforTag = true;
         onEnter.tagName = "Player";
         var inventory = player.GetComponent<PlayerInventory>();

@@ -176,12 +176,9 @@ public static class RunnerScene
 
     static void Zone(GameObject go, UnityAction enter)
     {
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        var zone = go.AddComponent<InvokeEventOnEnter>();
+        var zone = Make.Zone(go);
         zone.checkforTag = zone.triggerOnce = true;
         zone.tagName = "Player";
-        zone.enter = new UnityEvent();
-        zone.exit = new UnityEvent();
         zone.enter.AddListener(enter);
     }
 

@@ -60,6 +60,16 @@ public static class Make
         return list;
     }
 
+    // a trigger that raises its enter and exit events
+    public static InvokeEventOnEnter Zone(GameObject go)
+    {
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        var zone = go.AddComponent<InvokeEventOnEnter>();
+        zone.enter = new UnityEvent();
+        zone.exit = new UnityEvent();
+        return zone;
+    }
+
     // the three abilities of the store, as the project's Unlockable assets
     public static UnlockManager UnlockManager()
     {

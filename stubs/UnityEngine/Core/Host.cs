@@ -327,14 +327,24 @@ public static class Host
     {
         var list = new List<GameObject>();
         Subtree(go, list);
+        Disable(list);
+    }
+
+    static void Disable(List<GameObject> list)
+    {
         foreach (GameObject g in list)
         {
             foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
             {
-                b.CallDisable();
-                b.StopAllCoroutines();
+                Disable(b);
             }
         }
+    }
+
+    static void Disable(MonoBehaviour b)
+    {
+        b.CallDisable();
+        b.StopAllCoroutines();
     }
 
     internal static void DestroyNow(Object obj)
@@ -347,7 +357,7 @@ public static class Host
         {
             var list = new List<GameObject>();
             Subtree(go, list);
-            Deactivate(go);
+            Disable(list);
             foreach (GameObject g in list)
             {
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
@@ -372,8 +382,7 @@ public static class Host
         {
             if (c is MonoBehaviour b)
             {
-                b.CallDisable();
-                b.StopAllCoroutines();
+                Disable(b);
                 if (b.awoken)
                 {
                     Lifecycle(b, OnDestroyIndex);
