@@ -22,6 +22,7 @@ public static class MonstersScene
         var helper = Make.Obj("MM_ManagerHelper").AddComponent<MM_ManagerHelper>();
         var quest = Make.Obj("Quest").AddComponent<MM_Quest>();
         quest.QuestName = "Monster Mash";
+        quest.reward = 120;
 
         Make.Obj("BuilderManager").AddComponent<BuilderManager>().monsterSlots.Add(Monster());
         var buy = Make.Obj("BuyMonster", ui).AddComponent<BuilderBuyButton>();
@@ -31,6 +32,7 @@ public static class MonstersScene
         var menu = Make.Obj("Menu").AddComponent<SelectionSystem>().transform;
         MenuButton("PlayButton", menu).onClickEvent.AddListener(() =>
         {
+            manager.activeQuest.CopyQuest(quest);
             helper.SetNextScene(quest.scene);
             manager.LoadAndRemove();
         });

@@ -139,6 +139,7 @@ public static class RunnerScene
         var intro = Add<IntroScreen>("Intro", hud);
         intro.deathwall = wall;
         intro.animation = fade;
+        intro.gameObject.AddComponent<Button>().onClick.AddListener(intro.OnScreenTapped);
 
         var death = Make.Obj("DeathMenu", hud, false);
         var menu = death.AddComponent<MenuScreen>();

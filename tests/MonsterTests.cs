@@ -23,17 +23,18 @@ public class MonsterTests
     public void J14_QuestFlow()
     {
         var play = new Play("monsters");
-        string shown = play.Do("frames 1", "call MM_ManagerHelper SetNextScene WorldPuzzle 1", "call MM_Manager LoadAndRemove");
+        string shown = play.Do("frames 1", "click PlayButton");
         Assert.Equal(0, Count(shown, Transition));
         shown = play.Do("frames 1", "call MM_ManagerHelper SetEvent Fight");
         Assert.Equal(1, Count(shown, Transition));
         Assert.Contains("RootFSM: Fight", shown);
         Assert.Equal("WorldPuzzle 1", SceneManager.GetActiveScene().name);
+        Assert.Equal("Monster Mash", play.Get("MM_Manager", "MM_Manager", "activeQuest.QuestName"));
 
-        play.Do("call MM_ManagerHelper GiveMeMoney 7", "call MM_ManagerHelper AddQuestRewardMoney 50", "call QuestHelper SetQuestDone false");
+        play.Do("call MM_ManagerHelper GiveMeMoney 7", "touch BonusZone Mage", "call QuestHelper SetQuestDone false");
         Assert.Equal("$7", play.Text("MoneyText"));
         play.Do("call QuestHelper SetQuestDone true");
-        Assert.Equal("$" + (7 + new MM_Quest().reward + 50), play.Text("MoneyText"));
+        Assert.Equal("$" + (7 + 120 + 50), play.Text("MoneyText"));
 
         shown = play.Do("call MM_ManagerHelper SetNextScene store", "call MM_Manager LoadAndRemove", "frames 1");
         Assert.Equal(1, Count(shown, Transition));
@@ -55,7 +56,7 @@ public class MonsterTests
         play.Do("call Enemy1Body Kill", "call Enemy2Body Kill", "call Enemy3Body Kill", "call MonsterBody Kill", "frames 1");
         Assert.True((bool)play.Get("DeathCondition", "DeathCondition", "Qualified"));
         play.Do("frames 300");
-        Assert.Equal("$100", play.Text("MoneyText"));
+        Assert.Equal("$120", play.Text("MoneyText"));
     }
 
     [Fact]
@@ -134,7 +135,7 @@ public class MonsterTests
     {
         var play = Quest();
         play.Do("touch BonusZone Enemy1Body", "touch BonusZone Mage", "touch BonusZone Mage", "call QuestHelper SetQuestDone true");
-        Assert.Equal("$" + (new MM_Quest().reward + 50), play.Text("MoneyText"));
+        Assert.Equal("$" + (120 + 50), play.Text("MoneyText"));
         Assert.Equal(1, Count(play.Do("touch MageZone Enemy1Body", "touch MageZone Mage"), "MageAtBoss"));
 
         play.Do("touch Portal Enemy1Body");

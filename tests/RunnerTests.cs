@@ -12,7 +12,7 @@ public class RunnerTests
     void Run(string prefs = null)
     {
         play = new Play("runner", prefs);
-        play.Do("frames 1", "call Intro OnScreenTapped", "frames 1");
+        play.Do("frames 1", "click Intro", "frames 1");
     }
 
     float F(string obj, string comp, string member) => (float)play.Get(obj, comp, member);
@@ -36,9 +36,9 @@ public class RunnerTests
         Assert.False(play.Active("DeathWall") || (bool)play.Get("Player", "MobileRunnerControls", "enabled"));
         Assert.Equal(0f, Speed());
         Assert.Equal(1f, F("MainCamera", "ShaderSlider", "sliderShader"));
-        string log = play.Do("call Intro OnScreenTapped", "frames 60");
+        string log = play.Do("click Intro", "frames 60");
         Assert.Contains("GameStart\nAnalytics: FirstInteraction", log);
-        Assert.True(play.Active("DeathWall") && !play.Active("Intro") && Pos("Player").x > 0);
+        Assert.True(play.Active("DeathWall") && !play.Active("Intro") && Pos("Player").x > 0 && Speed() > 15);
         Assert.Equal(0f, F("MainCamera", "ShaderSlider", "sliderShader"));
         log = play.Do("load runner", "frames 10");
         Assert.Contains("Analytics: GameStart", log);
