@@ -111,9 +111,14 @@ public class MonsterTests
     public void J18_MenusAndUI()
     {
         var play = new Play("monsters");
-        play.Do("frames 1", "hover BuildButton", "frames 20");
+        play.Do("frames 1", "key DownArrow", "frames 20");
         Assert.Equal(0.3f, Host.Find("BuildButton").transform.localScale.x, 4);
         Assert.True(play.Active("BuildButtonTip"));
+        Assert.Equal(1, play.Get("Menu", "SelectionSystem", "buttonIndex"));
+        play.Do("key UpArrow", "frames 1", "key UpArrow", "frames 1");
+        Assert.Equal(0, play.Get("Menu", "SelectionSystem", "buttonIndex"));
+        Assert.False(play.Active("BuildButtonTip"));
+        play.Do("hover BuildButton", "frames 20");
         Assert.Equal(1, play.Get("Menu", "SelectionSystem", "buttonIndex"));
         Assert.False((bool)play.Get("UpgradeBBuy", "Button", "interactable"));
         Assert.Contains("RootFSM: Build", play.Do("click BuildButton"));
@@ -128,6 +133,10 @@ public class MonsterTests
         Assert.True((bool)again.Get("PlaystationSprite", "SpriteRenderer", "enabled"));
         again.Do("click QuitButton");
         Assert.True(Host.QuitRequested);
+
+        var space = new Play("monsters");
+        Assert.Equal(1, Count(space.Do("frames 1", "key Space", "frames 2"), Transition));
+        Assert.Equal("WorldPuzzle 1", Host.Find("Mage").scene.name);
     }
 
     [Fact]
