@@ -142,6 +142,7 @@ public static class MonstersScene
     {
         var monster = Host.CreatePrefab("Monster");
         var mind = monster.AddComponent<MonsterMind>();
+        mind.attackRange = 3;
         monster.AddComponent<InputMonsterController>();
         mind.body = Make.Obj("MonsterBody", monster.transform);
         mind.body.transform.localPosition = new Vector3(0, 1, 0);

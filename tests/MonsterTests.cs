@@ -90,20 +90,30 @@ public class MonsterTests
     public void J17_MonstersAndBoss()
     {
         var play = Quest();
-        Vector3 body = Position("MonsterBody");
-        play.Do("axis Horizontal 1", "frames 3");
-        Assert.True(Position("target") == body + new Vector3(3, 0, 0));
-        Assert.True(Position("MonsterIris") == Position("MonsterEyeball") + new Vector3(0.3f, 0, 0));
+        int Hp(string limb) => (int)play.Get(limb, "Limb", "hp");
+        play.Do("key Return", "frames 1");
+        Assert.Equal(new[] { 200, 200, 100 }, new[] { Hp("Enemy1Body"), Hp("Enemy2Body"), Hp("Enemy3Body") });
 
-        play.Do("axis Horizontal 0", "axis Vertical 1", "frames 10", "axis Vertical 0", "key Return", "frames 1", "key Return", "frames 1");
+        Vector3 body = Position("MonsterBody");
+        play.Do("axis Horizontal 1", "frames 30");
+        Assert.True(Position("MonsterBody").x > body.x + 0.5f);
+        Assert.True(Position("MonsterIris") == Position("MonsterEyeball") + new Vector3(0.3f, 0, 0));
+        play.Do("frames 80", "axis Horizontal 0");
+        var mind = Host.Find("Monster(Clone)").GetComponent<MonsterMind>();
+        Assert.InRange(Vector2.Distance(Position("MonsterBody"), Position("Enemy1")), 0, mind.attackRange);
+        play.Do("key Return", "frames 1", "key Return", "frames 1");
+        Assert.Equal(200 - mind.attackDamage, Hp("Enemy1Body"));
+        Assert.Equal(1 - 0.02f, mind.attackCooldown, 4);
+
+        play.Do("axis Vertical 1", "frames 10");
         Assert.Equal(10f, Host.Find("MonsterBody").GetComponent<Rigidbody2D>().velocity.y);
-        Assert.Equal(1 - 0.02f, (float)play.Get("Monster(Clone)", "MonsterMind", "attackCooldown"), 4);
+        play.Do("call Enemy2Body Damage 100", "call Enemy3Body Damage 100", "frames 1");
+        Assert.Equal(100, Hp("Enemy2Body"));
+        Assert.Null(Host.Find("Enemy3Body"));
 
         play.Do("frames 60", "call BossEgg Hit", "call BossEgg Hit", "frames 1");
         Assert.Single(Object.FindObjectsOfType<Limb>(), l => l.name == "MinionBody");
         Assert.Equal(-1000f, play.Get("EggMonster", "Rigidbody2D", "angularVelocity"));
-        Assert.Equal(200, play.Get("Enemy2Body", "Limb", "maxHP"));
-        Assert.Equal(100, play.Get("Enemy3Body", "Limb", "maxHP"));
         Assert.True(Physics2D.GetIgnoreCollision(Host.Find("Boss").GetComponent<Collider2D>(), Host.Find("BossEgg").GetComponent<Collider2D>()));
     }
 

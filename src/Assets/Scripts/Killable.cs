@@ -9,6 +9,12 @@ public class Killable : MonoBehaviour
 
     public UnityEvent OnDeath = new UnityEvent();
 
+    // after Awake, where a DifficultyDynamicAdjuster may have raised maxHP
+    void Start()
+    {
+        hp = maxHP;
+    }
+
     public void Damage(int amount)
     {
         hp -= amount;

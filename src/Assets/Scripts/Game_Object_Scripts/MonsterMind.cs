@@ -14,6 +14,8 @@ public class MonsterMind : MonoBehaviour
     public float jumpForce = 10f;
     public float jumpCooldownTime = 1f;
     public float attackCooldownTime = 1f;
+    [Tooltip("Walking speed for each unit of limbBendSpeed of the body's Limbs")]
+    public float walkSpeed = 5f;
 
     public float jumpCooldown, attackCooldown;
 
@@ -22,6 +24,27 @@ public class MonsterMind : MonoBehaviour
         jumpCooldown -= Time.deltaTime;
         attackCooldown -= Time.deltaTime;
         currentTarget = target != null ? target : NearestTarget();
+        Walk();
+    }
+
+    // the body walks along x toward the current target, as fast as its limbs bend
+    void Walk()
+    {
+        Rigidbody2D rb = body != null ? body.GetComponent<Rigidbody2D>() : null;
+        if (rb == null || currentTarget == null)
+        {
+            return;
+        }
+        float bendSpeed = 0;
+        foreach (Limb limb in body.GetComponentsInChildren<Limb>())
+        {
+            bendSpeed += limb.limbBendSpeed;
+        }
+        if (bendSpeed > 0)
+        {
+            float dx = currentTarget.transform.position.x - body.transform.position.x;
+            rb.velocity = new Vector2(Mathf.Clamp(dx, -1f, 1f) * walkSpeed * bendSpeed, rb.velocity.y);
+        }
     }
 
     GameObject NearestTarget()
@@ -50,15 +73,21 @@ public class MonsterMind : MonoBehaviour
         jumpCooldown = jumpCooldownTime;
     }
 
+    // hits every Killable of the objects tagged attackTag within attackRange, but none of this monster's own parts
     public void PerformAttacks()
     {
         attackCooldown = attackCooldownTime;
-        if (currentTarget != null && Vector2.Distance(body.transform.position, currentTarget.transform.position) <= attackRange)
+        foreach (GameObject tagged in GameObject.FindGameObjectsWithTag(attackTag))
         {
-            Killable killable = currentTarget.GetComponentInParent<Killable>();
-            if (killable != null)
+            if (Vector2.Distance(body.transform.position, tagged.transform.position) <= attackRange)
             {
-                killable.Damage(attackDamage);
+                foreach (Killable killable in tagged.GetComponentsInChildren<Killable>())
+                {
+                    if (killable.GetComponentInParent<MonsterMind>() != this)
+                    {
+                        killable.Damage(attackDamage);
+                    }
+                }
             }
         }
     }
