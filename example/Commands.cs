@@ -55,7 +55,7 @@ public static class Commands
                 var button = Object(w[1]).GetComponent<UnityEngine.UI.Button>();
                 if (button != null)
                 {
-                    button.OnPointerClick(null);
+                    button.OnPointerClick(new PointerEventData(null));
                 }
                 else
                 {
@@ -72,7 +72,7 @@ public static class Commands
             case "touch":
                 GameObject a = Object(w[1]);
                 Collider2D self = a.GetComponentInChildren<Collider2D>();
-                Collision2D collision = self != null ? new Collision2D(self, Object(w[2]).GetComponent<Collider2D>()) : null;
+                Collision2D collision = self != null ? new Collision2D(self, Object(w[2]).GetComponentInChildren<Collider2D>()) : null;
                 Contact(w, "OnTriggerEnter2D");
                 if (a != null && collision != null)
                 {
@@ -105,7 +105,7 @@ public static class Commands
 
     static void Contact(string[] w, string message)
     {
-        Object(w[1]).SendMessage(message, Object(w[2]).GetComponent<Collider2D>(), SendMessageOptions.DontRequireReceiver);
+        Object(w[1]).SendMessage(message, Object(w[2]).GetComponentInChildren<Collider2D>(), SendMessageOptions.DontRequireReceiver);
     }
 
     static void Drag(GameObject target, Vector2 delta)

@@ -101,6 +101,7 @@ public static class MonstersScene
             enemy.transform.position = new Vector3(x, 0, 0);
             death.ThingsToDestroy.Add(enemy.GetComponentInChildren<Limb>());
         }
+        death.OnDone.AddListener(() => helper.SetEvent("EnemiesDefeated"));
         var timer = Make.Obj("QuestTimer").AddComponent<TimerCondition>();
         timer.timeToComplete = 5;
         timer.TimeText = Make.Text("QuestTimeText", timer.transform);

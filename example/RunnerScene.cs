@@ -82,7 +82,7 @@ public static class RunnerScene
 
         var world = Add<WorldCompositor>("WorldCompositor");
         world.firstGeneratedChunkX = 30;
-        world.levelLengths = new[] { 60f, 90f, 120f, 150f };
+        world.levelLengths = new[] { 60f, 90f, 120f }; // the last level goes on with the last length
         var shape = new SpriteShape { name = "GroundShape" };
         shape.angleRanges.Add(new AngleRange { sprites = { new Sprite(), new Sprite() } });
         var ground = Make.Obj("Ground");
@@ -159,7 +159,8 @@ public static class RunnerScene
         // a zone readies each prompt (and lends its ability); its action then shows its effect
         var first = Prompt("JumpPrompt", null);
         first.OnJump = first.requireFirstTimeStarted = true;
-        Prompt("DoubleJumpPrompt", helper.TempUnlockDoubleJump).doubleJump = true;
+        var second = Prompt("DoubleJumpPrompt", helper.TempUnlockDoubleJump);
+        second.doubleJump = second.requireFirstTimeStarted = true;
         Prompt("ShootPrompt", helper.TempUnlockShooting).OnShoot1 = true;
         Prompt("TeleportPrompt", helper.TempUnlockTeleport).OnTeleport = true;
 

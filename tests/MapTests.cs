@@ -9,6 +9,8 @@ public class MapTests
 {
     static LevelNodeMap Map => Host.Find("LevelNodeMap").GetComponent<LevelNodeMap>();
 
+    static RecursiveTreeNode Parent(RTNode n) => n.transform.parent.GetComponent<RecursiveTreeNode>();
+
     static float Alpha(LevelNode n) => n.GetComponent<Image>().color.a;
 
     static string State() => string.Join(" ", Map.levelNodes.Select(n => n.name + n.transform.localPosition + string.Join(",", n.connectedNodes.Select(c => c.ID))
@@ -46,6 +48,8 @@ public class MapTests
             Assert.NotEmpty(chunk);
             Assert.All(chunk, n => Assert.True(Mathf.Abs(n.positionInCanvas.x) <= 960 && Mathf.Abs(n.positionInCanvas.y) <= 540));
             Assert.All(chunk, n => Assert.All(chunk.Where(o => o != n), o => Assert.True(Vector3.Distance(n.positionInCanvas, o.positionInCanvas) >= 40)));
+            // a node stands at least its parent's least distance from it (a merged node's children go to its parent, further on)
+            Assert.All(chunk, n => Assert.True(Vector3.Distance(n.positionInCanvas, Parent(n).positionInCanvas) >= Parent(n).randomDistance.x - 0.01f));
         }
         play.Do("key E", "frames 300");
         AssertFreshMap();

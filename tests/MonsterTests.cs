@@ -55,7 +55,7 @@ public class MonsterTests
         Assert.Equal((5 - 50 * 0.02f).ToString("0.0") + " s", play.Text("QuestTimeText"));
         play.Do("call Enemy1Body Kill", "call Enemy2Body Kill", "call Enemy3Body Kill", "call MonsterBody Kill", "frames 1");
         Assert.True((bool)play.Get("DeathCondition", "DeathCondition", "Qualified"));
-        play.Do("frames 300");
+        Assert.Equal(1, Count(play.Do("frames 300"), "RootFSM: EnemiesDefeated"));
         Assert.Equal("$120", play.Text("MoneyText"));
     }
 

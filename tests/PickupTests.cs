@@ -12,7 +12,7 @@ public class PickupTests
 
     static int Damage(Play p) => (int)p.Get("Spike", "DamageAndKnockbackOnTouch", "damageApplied");
 
-    static void Do(Play p, params string[] lines) => Assert.DoesNotContain("Exception", p.Do(lines));
+    static void Do(Play p, params string[] lines) => Assert.DoesNotMatch("Exception|error:", p.Do(lines));
 
     [Fact]
     public void PickupsAndHazardsActOnThePlayerAndTheMonsters()
@@ -76,7 +76,7 @@ public class PickupTests
     {
         var p = new Play("runner");
         int hp = Hp(p);
-        Do(p, "frames 30", "touch Spike Player", "frames 20", "touch Spike Player");
+        Do(p, "frames 30", "touch Spike Ground", "touch Spike Player", "frames 20", "touch Spike Player");
         Assert.Equal(hp - Damage(p), Hp(p));
         Do(p, "frames 6", "touch Spike Player");
         Assert.Equal(hp - 2 * Damage(p), Hp(p));

@@ -74,7 +74,9 @@ public class RunnerTests
         Assert.Equal(0.2f / 0.7f, F("LightSpear2", "Spell", "inverseLinearTimeCooldown"), 2);
         Assert.Equal(new Vector2(20, 0), play.Get("LightSpear(Clone)", "Rigidbody2D", "velocity"));
         float x0 = Pos("Player").x;
-        play.Do("gesture teleport", "frames 12", "gesture teleport", "frames 12");
+        play.Do("gesture teleport", "frames 12");
+        Assert.Equal(1f, F("FlashAfter", "SpriteRenderer", "material.color.a"));
+        play.Do("gesture teleport", "frames 12");
         Assert.Equal(10f, Pos("Player").x - x0 - 0.48f * Speed(), 0);
         // tier 2: 50% haste on a 2 s cooldown
         Assert.Equal(0.48f / (2 / 1.5f), F("TeleportCooldown", "Image", "fillAmount"), 2);
@@ -114,6 +116,13 @@ public class RunnerTests
         var ground = (Vector2[])play.Get("Ground", "PolygonCollider2D", "points");
         Assert.True(ground[ground.Length - 1].x > Pos("Spawner").x);
         Assert.True(Pos("SeqSpike(Clone)").x > spike.x);
+
+        // the last level runs on with the last level length
+        play = new Play("runner");
+        SaveData.SetString(SaveData.Key.LevelReached, "4");
+        Run(play.Prefs);
+        Assert.Equal(4, play.Get("SequenceManager", "SequenceManager", "currentSequenceLevel"));
+        Assert.Contains("Spawned end-of-level object, sequence level 4", play.Do("frames 300"));
     }
 
     [Fact]

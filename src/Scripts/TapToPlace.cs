@@ -93,7 +93,7 @@ public class TapToPlace : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
     {
 	    if (gesture.State == DigitalRubyShared.GestureRecognizerState.Executing)
         {
-            Debug.Log("Scaled: {0}, Focus: {1}, {2}" + scaleGesture.ScaleMultiplier);
+            Debug.Log(string.Format("Scaled: {0}, Focus: {1}, {2}", scaleGesture.ScaleMultiplier, scaleGesture.FocusX, scaleGesture.FocusY));
             ccamera.m_Lens.OrthographicSize = Mathf.Clamp(ccamera.m_Lens.OrthographicSize * 1/Mathf.Lerp(scaleGesture.ScaleMultiplier, 1f, 0.5f), 5, 30);
         }
 	}
@@ -101,8 +101,8 @@ public class TapToPlace : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 	private void CreateScaleGesture()
 	{
 		scaleGesture = new DigitalRubyShared.ScaleGestureRecognizer();
-		panGesture.MinimumNumberOfTouchesToTrack = 1;
-		panGesture.MaximumNumberOfTouchesToTrack = 2;
+		scaleGesture.MinimumNumberOfTouchesToTrack = 1;
+		scaleGesture.MaximumNumberOfTouchesToTrack = 2;
 		scaleGesture.StateUpdated += ScaleGestureCallback;
 		DigitalRubyShared.FingersScript.Instance.AddGesture(scaleGesture);
 	}

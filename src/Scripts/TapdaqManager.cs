@@ -64,6 +64,7 @@ public class TapdaqManager : MonoBehaviour
             {
                 if (fakeResponseInEditor == EditorFakeResponse.EndedFail) 
                 {
+                    VideoStartSuccess?.Invoke();
                     Invoke("sendEvent_EndedFail", 0.2f);
                     return true;
                 }

@@ -17,6 +17,11 @@ public class CoinBankHelper : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        CoinBank.OnCannotAfford -= CannotAfford;
+    }
+
     // adds money over time, one coin per frame
     public void ReceiveCurrency(int amount)
     {

@@ -46,9 +46,10 @@ public class DeathCondition : QuestCondition
             }
             return;
         }
-        if (Qualified)
+        if (Qualified && !done)
         {
             OnDone.Invoke();
+            done = true;
         }
     }
 }

@@ -13,14 +13,17 @@ public class InvokeOnEventMobile : MonoBehaviour
 
     public bool isReady;
 
+    // the prompt that found the first start: the others of its scene start while it lives
+    static InvokeOnEventMobile firstTimeStarter;
+
     private void Start()
     {
-        bool firstTime = false;
         if (PlayerPrefs.GetString("First Time","true") == "true")
         {
-            firstTime = true;
+            firstTimeStarter = this;
             PlayerPrefs.SetString("First Time", "false");
         }
+        bool firstTime = firstTimeStarter != null;
 
         if (!firstTime && requireFirstTimeStarted)
         {

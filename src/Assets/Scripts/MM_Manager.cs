@@ -73,7 +73,7 @@ public class MM_Manager : MonoBehaviour
         }
         else
         {
-            transitionPlaymaker.SendEvent("TransitionDone");
+            if (unloaded) transitionPlaymaker.SendEvent("TransitionDone");
             loaded = true;
         }
     }
@@ -102,6 +102,7 @@ public class MM_Manager : MonoBehaviour
         else
         {
             unloaded = true;
+            if (loaded) transitionPlaymaker.SendEvent("TransitionDone");
         }
         removeScene = loadScene;
     }

@@ -29,6 +29,11 @@ public class MonsterQuestSetup : MonoBehaviour
         StartQuest();
     }
 
+    void OnDestroy()
+    {
+        BuilderBuyButton.OnBuyMonster -= HandleOnBuyMonster;
+    }
+
     public void StartQuest()
     {
         int slotIndex = MM_Manager.instance.GetActiveMonsterSlot();

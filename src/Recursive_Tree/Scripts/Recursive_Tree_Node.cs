@@ -110,9 +110,8 @@ public class RecursiveTreeNode : MonoBehaviour
                 childNode.gameObject.name = _outputNodes[outputNodeIndex].name;
                 Rect nodeRect = childNode.GetComponent<RectTransform>().rect;
 
-                float y = this.transform.TransformPoint(this.transform.localPosition).y;
                 float distance = UnityEngine.Random.Range(randomDistance.x, randomDistance.y);
-                childNode.transform.localPosition = new Vector3(0, (y) + distance, 0);
+                childNode.transform.localPosition = new Vector3(0, distance, 0);
 
                 childNode.transform.RotateAround(this.transform.position, Vector3.forward, rollStart);
 
@@ -129,8 +128,7 @@ public class RecursiveTreeNode : MonoBehaviour
                 {
 
                     Destroy(childNode.gameObject);
-                    settings.runningCoroutines--;
-                    yield break;
+                    continue;
                 }
 
                 childNode.positionInCanvas = nodePositionInCanvas;

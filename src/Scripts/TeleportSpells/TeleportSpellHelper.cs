@@ -79,6 +79,7 @@ public class TeleportSpellHelper : MonoBehaviour {
         iTween.ScaleTo(flashBefore.gameObject, Vector3.zero, chargeTweenOutTime);
         // effect at the other location
         flashAfter.transform.localScale = flashAfterScale;
+        flashAfter.material.color = flashAfterColor;
         flashAfter.transform.position = casterCollider.bounds.center;
         iTween.ScaleFrom(flashAfter.gameObject, Vector3.zero, arriveTweenInTime);
         yield return new WaitForSeconds(arriveTweenInTime);

@@ -83,7 +83,7 @@ public class WorldCompositor : MonoBehaviour {
         nextUnlockAtX = measureProgressFromX;
         
         for (int i = currentLevel; i <= maxLevel; i++) {
-            nextUnlockAtX += levelLengths[i - 1]; // add the next level the goalBar will target
+            nextUnlockAtX += levelLengths[Mathf.Min(i, levelLengths.Length) - 1]; // add the next level the goalBar will target
             
             // skip levels without rewards, until we see at least one level with a unlock reward
             if (SequenceManager.instance.RunnerLevelUnlocksSequence[i - 1].unlockedReward != null &&

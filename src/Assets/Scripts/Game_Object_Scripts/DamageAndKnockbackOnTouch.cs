@@ -17,7 +17,7 @@ public class DamageAndKnockbackOnTouch : MonoBehaviour
     {
         if (enabled == false) return;
 
-        if (collision.gameObject.GetComponentInParent<Rigidbody2D>().isKinematic) { return; }
+        if (collision.gameObject.GetComponentInParent<Rigidbody2D>() == null || collision.gameObject.GetComponentInParent<Rigidbody2D>().isKinematic) { return; }
         if (collision.gameObject.GetComponentInParent<Killable>() && cooldown + timestamp < Time.time)
         {
             timestamp = Time.time;
