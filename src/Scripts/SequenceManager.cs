@@ -41,7 +41,7 @@ public class SequenceManager : MonoBehaviour
 
 	void Start () 
 	{
-		remainsOnLevel = WorldCompositor.instance.levelLengths [Mathf.Min(currentSequenceLevel, WorldCompositor.instance.levelLengths.Length) - 1];
+		remainsOnLevel = WorldCompositor.instance.LevelLength(currentSequenceLevel);
 		BeginRandomSequence ();
 	}
 
@@ -55,7 +55,7 @@ public class SequenceManager : MonoBehaviour
 		currentSequenceLevel = level;
 		hasAddedCurrentSepperator = false;
 
-		remainsOnLevel = WorldCompositor.instance.levelLengths [Mathf.Min(level, WorldCompositor.instance.levelLengths.Length) - 1];
+		remainsOnLevel = WorldCompositor.instance.LevelLength(level);
 	}
 
 	void BeginRandomSequence()

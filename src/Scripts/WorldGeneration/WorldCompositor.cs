@@ -78,12 +78,17 @@ public class WorldCompositor : MonoBehaviour {
         updateSliderGoalText();
     }
 
+    // the last length goes on for the levels past it
+    public float LevelLength(int level) {
+        return levelLengths[Mathf.Min(level, levelLengths.Length) - 1];
+    }
+
     void refreshDistanceToNextUnlock() {
         measureProgressFromX = PlatformerCharacter2D.player.position.x;
         nextUnlockAtX = measureProgressFromX;
         
         for (int i = currentLevel; i <= maxLevel; i++) {
-            nextUnlockAtX += levelLengths[Mathf.Min(i, levelLengths.Length) - 1]; // add the next level the goalBar will target
+            nextUnlockAtX += LevelLength(i); // add the next level the goalBar will target
             
             // skip levels without rewards, until we see at least one level with a unlock reward
             if (SequenceManager.instance.RunnerLevelUnlocksSequence[i - 1].unlockedReward != null &&
