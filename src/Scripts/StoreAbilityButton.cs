@@ -147,7 +147,7 @@ public class StoreAbilityButton : MonoBehaviour
             UnityEngine.Analytics.AnalyticsEvent.ItemSpent(
                 UnityEngine.Analytics.AcquisitionType.Soft,
                 "ability_store",
-                (float)costBeforePurchase,
+                costBeforePurchase,
                 itemId,
                 itemClass
             );

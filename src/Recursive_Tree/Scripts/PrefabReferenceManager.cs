@@ -19,7 +19,7 @@ public class PrefabReferenceManager : MonoBehaviour
     {
         for (int i = 0; i < prefabs.Length; i++)
         {
-            if(name == prefabs[i].name && (bool)prefabs[i].GetComponent<RTNode>())
+            if(name == prefabs[i].name && prefabs[i].GetComponent<RTNode>())
             {
                 return prefabs[i].GetComponent<RTNode>();
             }

@@ -53,7 +53,7 @@ public class NodeLevelMapConverter : MonoBehaviour
             List<int> connectedNodeIndexes = new List<int>();
 
             GameObject levelObject = Instantiate(Resources.Load("LevelNode") as GameObject, _levelNodeMap.transform);
-            levelObject.gameObject.name = "Level " + levelNodeList.Count;
+            levelObject.name = "Level " + levelNodeList.Count;
             levelObject.transform.localPosition = recursiveTreeNodes[recursiveNodeChunkIndex].positionInCanvas;
 
             LevelNode levelNode = levelObject.GetComponent<LevelNode>();
