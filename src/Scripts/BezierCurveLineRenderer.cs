@@ -64,8 +64,7 @@ public class BezierCurveLineRenderer : MonoBehaviour {
 
         float ratio = 0;
         for (int i = 0; i <= vertexCount; i++) {
-            var tangentLineVertex1 = CalculateBezierPoint(ratio*progress, points);
-            pointList.Add(tangentLineVertex1);
+            pointList.Add(CalculateBezierPoint(ratio*progress, points));
             ratio += 1 / (float)vertexCount;
         }
         

@@ -145,8 +145,6 @@ public class RecursiveTreeNode : MonoBehaviour
 
     protected Vector3 GetPositionInCanvas(RecursiveTreeNode node)
     {
-        Rect rect = RecursiveTreeMaster.instance.canvas.GetComponent<RectTransform>().rect;
-
         return RecursiveTreeMaster.instance.canvas.transform.InverseTransformPoint(node.transform.position);
     }
     #endregion
