@@ -47,19 +47,19 @@ public class UnlockHelper : MonoBehaviour
 
     public void EnableShooting(int tier)
     {
-        MobileRunnerControls instance = PlatformerCharacter2D.player.GetComponent<MobileRunnerControls>();
-        instance.canShoot = true;
+        MobileRunnerControls controls = PlatformerCharacter2D.player.GetComponent<MobileRunnerControls>();
+        controls.canShoot = true;
         if (tier == 1)
         {
-            instance.shootWithSpellIndex = 1;
+            controls.shootWithSpellIndex = 1;
         }
         else if (tier == 2)
         {
-            instance.shootWithSpellIndex = 2;
+            controls.shootWithSpellIndex = 2;
         }
         else if (tier == 3)
         {
-            instance.shootWithSpellIndex = 3;
+            controls.shootWithSpellIndex = 3;
         }
     }
 

@@ -12,8 +12,8 @@ public class KillMonstersOnScreen : MonoBehaviour
 		if (collision.tag=="Player" && !activated)
         {
             activated = true;
-            MonsterMind[] mm = FindObjectsOfType<MonsterMind>();
-            foreach (MonsterMind m in mm)
+            MonsterMind[] minds = FindObjectsOfType<MonsterMind>();
+            foreach (MonsterMind m in minds)
             {
                 if (m != null && m.body != null)
                 {
@@ -24,7 +24,7 @@ public class KillMonstersOnScreen : MonoBehaviour
                 }
             }
 
-            StartCoroutine(dl(.11f));
+            StartCoroutine(SlowMotion(.11f));
 
             GetComponent<ParticleSystem>().Play();
             GetComponent<AudioSource>().Play();
@@ -36,7 +36,7 @@ public class KillMonstersOnScreen : MonoBehaviour
         }
     }
 
-	static IEnumerator dl(float timeToWait)
+	static IEnumerator SlowMotion(float timeToWait)
 	{
 		Time.timeScale = .2f;
 		yield return new WaitForSeconds (timeToWait);

@@ -113,9 +113,9 @@ public class WorldCompositor : MonoBehaviour {
         if (NeedNewSlice(spawnerTransform.position.x, sliceIndex* sliceSize + firstGeneratedChunkX/3.0f))
         {
             SpriteShapeController[] controllers = this.mainController.gameObject.GetComponentsInChildren<SpriteShapeController>();
-            foreach (SpriteShapeController mbe in controllers)
+            foreach (SpriteShapeController controller in controllers)
             {
-                AddWorldSlice(sliceSize, mbe, true);
+                AddWorldSlice(sliceSize, controller, true);
             }
 
             sliceIndex++;

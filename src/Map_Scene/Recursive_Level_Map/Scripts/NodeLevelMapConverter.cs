@@ -82,10 +82,10 @@ public class NodeLevelMapConverter : MonoBehaviour
         bool levelNodesInRange = false;
         for (int iterations = 0; levelNodesInRange == false && iterations < 200; iterations++)
         {
-            for (int levelNodeIndex2 = 0; levelNodeIndex2 < levelNodeList.Count; levelNodeIndex2++)
+            for (int nodeIndex = 0; nodeIndex < levelNodeList.Count; nodeIndex++)
             {
                 //Convert node position to local.
-                Vector3 nodePositionInCanvas = levelNodeList[levelNodeIndex2].transform.localPosition;
+                Vector3 nodePositionInCanvas = levelNodeList[nodeIndex].transform.localPosition;
 
                 if (fitNodesToCanvas && scalingValue > 0.01f)
                 {
@@ -100,7 +100,7 @@ public class NodeLevelMapConverter : MonoBehaviour
                     }
                 }
 
-                if (levelNodeIndex2 == levelNodeList.Count - 1)
+                if (nodeIndex == levelNodeList.Count - 1)
                 {
                     levelNodesInRange = true;
                 }
@@ -114,9 +114,9 @@ public class NodeLevelMapConverter : MonoBehaviour
 
             List<LevelNode> connectedLevelNodes = new List<LevelNode>();
 
-            for (int levelNodeIndex3 = 0; levelNodeIndex3 < connectedNodeIndexes.Count; levelNodeIndex3++)
+            for (int connectionIndex = 0; connectionIndex < connectedNodeIndexes.Count; connectionIndex++)
             {
-                connectedLevelNodes.Add(levelNodeList[connectedNodeIndexes[levelNodeIndex3]]);
+                connectedLevelNodes.Add(levelNodeList[connectedNodeIndexes[connectionIndex]]);
             }
 
             levelNodeList[i].ConnectToNodes(connectedLevelNodes);
