@@ -126,11 +126,7 @@ public class WorldCompositor : MonoBehaviour {
         if (NeedNewSlice(spawnerTransform.position.x + sliceSize*2, sliceSize*spawnIndex + firstGeneratedChunkX)) {
             // new level (before spawning stuff, so they belong to the new level)
             if (PlatformerCharacter2D.player) {
-                int idx = currentLevel - 1;
-                if (idx >= levelLengths.Length) {
-                    idx = levelLengths.Length - 1;
-                }
-                float currentLevelLength = levelLengths[idx];
+                float currentLevelLength = LevelLength(currentLevel);
                 if (spawnerTransform.position.x > currentLevelStartX + currentLevelLength) {
                     bool lastLevelUnlockedReward = SequenceManager.instance.RunnerLevelUnlocksSequence[currentLevel - 1].unlockedReward != null;
                     
